@@ -71,14 +71,19 @@ namespace YoutubeDownloaderStart.Tests
             server.Close();
         }
 
+        string Cfg(string version)
+        {
+            return "ServerUrl=" + serverUrl + "\r\nUpdateVer=" + version + "\r\n";
+        }
+
         void LocalCfg(string version)
         {
-            File.WriteAllText(Path.Combine(Folder, "YouTube_Update.cfg"), "ServerUrl=" + serverUrl + "\r\nUpdateVer=" + version + "\r\n");
+            File.WriteAllText(Path.Combine(Folder, "YouTube_Update.cfg"), Cfg(version));
         }
 
         void ServerCfg(string version, string lists = "")
         {
-            served["YouTube_Update.cfg"] = "ServerUrl=" + serverUrl + "\r\nUpdateVer=" + version + "\r\n" + lists;
+            served["YouTube_Update.cfg"] = Cfg(version) + lists;
         }
 
         // as under Application.Run: showing the form runs its Load
