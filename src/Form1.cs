@@ -91,7 +91,10 @@ namespace YoutubeDownloaderStart
             {
 
                 //コンフィグファイルからサーバーのDownLoadアドレスとUpdateバージョンを取得する
-                getLocalServerUrlAndVersion(strPath);
+                if (!getLocalServerUrlAndVersion(strPath))
+                {
+                    return;
+                }
 
                 //サーバーのDownLoadアドレス
                 String strServerFile = Local_ServerUrl + "/" + filename;
@@ -162,7 +165,7 @@ namespace YoutubeDownloaderStart
             }
         }
 
-        private void getLocalServerUrlAndVersion(string strPath)
+        private bool getLocalServerUrlAndVersion(string strPath)
         {
             FileStream fs = null;
             StreamReader sr = null;
@@ -201,15 +204,18 @@ namespace YoutubeDownloaderStart
 
                 MessageBox.Show(e.ToString(), "ERROR");
                 Application.Exit();
+                return false;
             }
+
+            return true;
         }
 
         private void getWebCfgData(string strServerFile, string strDLFile)
         {
-            DownloadFile(strServerFile, strDLFile, null);
+            bool downloaded = DownloadFile(strServerFile, strDLFile, null);
             Thread.Sleep(500);
 
-            if (File.Exists(strDLFile))
+            if (downloaded && File.Exists(strDLFile))
             {
                 ReadWebFile(strDLFile);
             }
@@ -293,21 +299,23 @@ namespace YoutubeDownloaderStart
             }
         }
 
-        private void DownloadFile(string URL, string filename, ProgressBar prog)
+        private bool DownloadFile(string URL, string filename, ProgressBar prog)
         {
+            System.Net.HttpWebResponse res = null;
+            System.IO.Stream sw = null;
             try
             {
                 System.Net.HttpWebRequest req = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(URL);
-                System.Net.HttpWebResponse res = (System.Net.HttpWebResponse)req.GetResponse();
+                res = (System.Net.HttpWebResponse)req.GetResponse();
                 long totalLength = res.ContentLength;
 
-                if (prog != null)
+                if (prog != null && totalLength >= 0)
                 {
                     prog.Maximum = (int)totalLength;
                 }
 
                 System.IO.Stream sr = res.GetResponseStream();
-                System.IO.Stream sw = new System.IO.FileStream(filename, System.IO.FileMode.Create);
+                sw = new System.IO.FileStream(filename, System.IO.FileMode.Create);
                 long totalReadBufferSize = 0;
                 byte[] readBuffer = new byte[1024];
                 int readBufferSize = sr.Read(readBuffer, 0, readBuffer.Length);
@@ -320,7 +328,7 @@ namespace YoutubeDownloaderStart
 
                     sw.Write(readBuffer, 0, readBufferSize);
 
-                    if (prog != null)
+                    if (prog != null && totalLength >= 0)
                     {
                         prog.Value = (int)totalReadBufferSize;
                         lbl_persent.Text = Math.Round(totalReadBufferSize * 1.0 / totalLength * 100, 1).ToString() + "%";
@@ -334,8 +342,20 @@ namespace YoutubeDownloaderStart
             }
             catch (Exception e)
             {
+                if (sw != null)
+                {
+                    sw.Close();
+                }
+                if (res != null)
+                {
+                    res.Close();
+                }
+
                 MessageBox.Show(e.Message);
+                return false;
             }
+
+            return true;
         }
 
         private bool CheckVersion()
@@ -459,7 +479,12 @@ namespace YoutubeDownloaderStart
                     progressBar1.Visible = true;
                     lbl_persent.Visible = true;
 
-                    DownloadFile(strServerFile, strDownloadFile, progressBar1);
+                    if (!DownloadFile(strServerFile, strDownloadFile, progressBar1))
+                    {
+                        btnUpdate.Enabled = true;
+                        btnSkip.Enabled = true;
+                        return;
+                    }
                     MySleep(500);
                     Application.DoEvents();
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -22,6 +23,7 @@ namespace YoutubeDownloaderStart.Tests
         readonly Dictionary<string, string> served = new Dictionary<string, string>();
         readonly string serverUrl;
         Form1 form;
+        readonly System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer { Interval = 200 };
 
         public Form1Tests()
         {
@@ -64,6 +66,7 @@ namespace YoutubeDownloaderStart.Tests
 
         public void Dispose()
         {
+            answerer.Dispose();
             if (form != null && !form.IsDisposed)
             {
                 form.Dispose();
@@ -91,6 +94,22 @@ namespace YoutubeDownloaderStart.Tests
         {
             form = new Form1();
             form.Show();
+        }
+
+        // closes each message box that the program shows from now on, as a user's OK would
+        void AnswerMessageBoxes()
+        {
+            answerer.Tick += (sender, e) =>
+            {
+                foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (!(open is Form1))
+                    {
+                        open.Close();
+                    }
+                }
+            };
+            answerer.Start();
         }
 
         static bool DownloaderStarted()
@@ -154,6 +173,33 @@ namespace YoutubeDownloaderStart.Tests
             Assert.Equal("outside", File.ReadAllText(Path.Combine(Folder, "..", "x")));
             Assert.Equal(served["YouTube_Update.cfg"], File.ReadAllText(Path.Combine(Folder, "YouTube_Update.cfg")));
             AssertClosedAndDownloaderStarted();
+        }
+
+        [Fact]
+        public void UnreachableServerCfgIsNotReadFromAnEarlierDownload()
+        {
+            LocalCfg("1.0.0");
+            Directory.CreateDirectory(Path.Combine(Folder, "DownLoad"));
+            File.WriteAllText(Path.Combine(Folder, "DownLoad", "YouTube_Update.cfg"), Cfg("1.1.0"));
+            AnswerMessageBoxes();
+            Start();
+            AssertClosedAndDownloaderStarted();
+        }
+
+        [Fact]
+        public void UpdateStopsBeforeTheCfgWhenAFileFailsToDownload()
+        {
+            LocalCfg("1.0.0");
+            ServerCfg("1.1.0", "Update_File_001=missing.dat\r\n");
+            Start();
+            AnswerMessageBoxes();
+
+            ((Button)form.Controls["btnUpdate"]).PerformClick();
+
+            Assert.Equal(Cfg("1.0.0"), File.ReadAllText(Path.Combine(Folder, "YouTube_Update.cfg")));
+            Assert.False(form.IsDisposed);
+            Assert.True(form.Controls["btnUpdate"].Enabled);
+            Assert.False(File.Exists(DownloaderLog));
         }
 
         [Fact]
