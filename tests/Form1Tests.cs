@@ -176,7 +176,7 @@ namespace YoutubeDownloaderStart.Tests
         }
 
         [Fact]
-        public void UnreachableServerCfgIsNotReadFromAnEarlierDownload()
+        public void MissingServerCfgIsNotReadFromAnEarlierDownload()
         {
             LocalCfg("1.0.0");
             Directory.CreateDirectory(Path.Combine(Folder, "DownLoad"));
