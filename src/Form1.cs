@@ -562,8 +562,8 @@ namespace YoutubeDownloaderStart
 
         private static void MySleep(uint ms)
         {
-            uint start = Form1.GetTickCount();
-            while (Form1.GetTickCount() - start < (ulong)ms)
+            uint start = GetTickCount();
+            while (GetTickCount() - start < ms)
             {
                 Application.DoEvents();
             }
