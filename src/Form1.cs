@@ -135,7 +135,7 @@ namespace YoutubeDownloaderStart
                         run_process_info.RedirectStandardError = true;
                         run_process_info.RedirectStandardOutput = true;
 
-                        Process p = Process.Start(run_process_info);
+                        Process.Start(run_process_info);
                     }
 
                     Close();
@@ -158,7 +158,7 @@ namespace YoutubeDownloaderStart
                     run_process_info.RedirectStandardError = true;
                     run_process_info.RedirectStandardOutput = true;
 
-                    Process p = Process.Start(run_process_info);
+                    Process.Start(run_process_info);
                 }
 
                 Close();
@@ -426,7 +426,7 @@ namespace YoutubeDownloaderStart
                 run_process_info.RedirectStandardError = true;
                 run_process_info.RedirectStandardOutput = true;
 
-                Process p = Process.Start(run_process_info);
+                Process.Start(run_process_info);
             }
 
             Close();
@@ -540,7 +540,7 @@ namespace YoutubeDownloaderStart
                 run_process_info.RedirectStandardError = true;
                 run_process_info.RedirectStandardOutput = true;
 
-                Process p = Process.Start(run_process_info);
+                Process.Start(run_process_info);
             }
 
             Close();
