@@ -384,8 +384,8 @@ namespace YoutubeDownloaderStart
 
                         for (int i = 0; i < vlen; i++)
                         {
-                            int cw = i < webLen ? Convert.ToInt32(webVer[i].ToString()) : 0;
-                            int cl = i < locLen ? Convert.ToInt32(locVer[i].ToString()) : 0;
+                            int cw = i < webLen ? Convert.ToInt32(webVer[i]) : 0;
+                            int cl = i < locLen ? Convert.ToInt32(locVer[i]) : 0;
 
                             if (cw > cl)
                             {
